@@ -1,0 +1,85 @@
+using System;
+using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
+using Domain.DTO;
+using Domain.DTO.DialogueModels;
+using Domain.Implementation;
+using Domain.Implementation.Master.Implementation;
+using Master.Models;
+
+namespace Master.Controllers
+{
+    public class DatasetTestController : Controller
+    {
+        /// <summary>
+        /// Static, so one algorithm instance is shared by every request and user; a new test
+        /// replaces the one GetProgress reports on.
+        /// </summary>
+        private static ICcbrAlgorithm _method;
+
+        // GET: DatasetTest
+        public ActionResult Index()
+        {
+            var viewModel = new DatasetViewModel();
+
+            var dataSets = DatasetRepository.GetAll();
+
+            viewModel.DataSets = dataSets;
+            // Lists every enum member so the view can offer each algorithm and function as a
+            // choice.
+            viewModel.Algorithms = (CcbrAlgorithms[]) Enum.GetValues(typeof(CcbrAlgorithms));
+            viewModel.SimilartyFunctions = (SimilartyFunctions[])Enum.GetValues(typeof(SimilartyFunctions));
+            viewModel.AttributeSelectionFunctions = (AttributeSelectionFunctions[])Enum.GetValues(typeof(AttributeSelectionFunctions));
+            viewModel.ThresholdFunctions = (ThresholdFunctions[])Enum.GetValues(typeof(ThresholdFunctions));
+            viewModel.InferenceMethods = (InferenceMethods[])Enum.GetValues(typeof(InferenceMethods));
+
+			return View(viewModel);
+        }
+		/// <summary>
+		/// Start the leave one out test for a the specified dataset id with the properties set for it
+		/// </summary>
+		/// <param name="datasetId">The database dataset id</param>
+		/// <param name="algorithm">The selected algorithm (0 = NaCoDAE, 1 = INNk)</param>
+		/// <param name="thresholdFunc">The ThresholdFunctions enum for NaCoDAE</param>
+		/// <param name="simFunc">The SimilarityFunctions enum for all</param>
+		/// <param name="attrSelectFunc">The AttributeSelectionFunctions enum for all</param>
+		/// <param name="k">The amount of nearest neighbours INNk should get</param>
+		/// <param name="localOrGlobal">INNk should find the nearest neighbours "local", "global" or "model"</param>
+		/// <param name="retrievalSetSize">The retrieval set that NaCoDAE should take</param>
+		/// <param name="thresholdValue">The minimum confidence value NaCoDAE should search possible solutions in</param>
+		public ActionResult StartDataSet(int datasetId, int algorithm = 0, int thresholdFunc = 0, int simFunc = 0, int attrSelectFunc = 0, int k = 0, string localOrGlobal = "", int retrievalSetSize = 5, double thresholdValue = 0.4, int inferenceMethod = 0)
+		{
+			var dataSet = DatasetRepository.GetById(datasetId);
+			// 0 selects NaCoDAE, 1 selects INNk; any other number falls back to NaCoDAE with fixed
+			// settings and ignores the posted ones.
+			switch (algorithm)
+			{
+				case 0:
+					_method = new NaCoDAE(dataSet, retrievalSetSize, thresholdValue, thresholdFunc, simFunc, attrSelectFunc, inferenceMethod);
+					break;
+				case 1:
+					// INNk ignores retrievalSetSize, thresholdValue and thresholdFunc.
+					_method = new INNk(dataSet, k, localOrGlobal, simFunc, attrSelectFunc, inferenceMethod);
+					break;
+				default:
+					_method = new NaCoDAE(dataSet, 5, 0.4, 0, 1, 2, 0);
+					break;
+			}
+
+
+			// Runs synchronously, so this request blocks until the whole test completes while
+			// GetProgress is polled from other requests.
+			var resultViewModel = _method.LeaveOneOutTest();
+			return PartialView(resultViewModel);
+		}
+
+		public ActionResult GetProgress()
+		{
+			// Returns 0 when no test has been started since the application began.
+			var progress = _method?.GetProgression() ?? 0d;
+			// Json without AllowGet, so MVC refuses GET requests here; the client has to POST.
+			return Json(progress);
+		}
+	}
+}

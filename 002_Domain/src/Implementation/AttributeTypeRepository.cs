@@ -1,0 +1,69 @@
+using System;
+using System.Data.Entity;
+using System.Linq;
+using Domain.DTO;
+
+namespace Domain.Implementation
+{
+    public static class AttributeTypeRepository
+    {
+        /// <summary>
+        /// Returns null when no attribute type has this id; the context is disposed, so only
+        /// MultiSelects is loaded.
+        /// </summary>
+        public static AttributeType GetById(int id)
+        {
+            using (var ctx = new DomainDbContext())
+            {
+                return ctx.AttributeTypes.Include(x => x.MultiSelects).FirstOrDefault(x => x.Id == id);
+            }
+        }
+
+        /// <summary>
+        /// Returns silently on invalid input, so callers cannot tell a rejected model from a saved
+        /// one.
+        /// </summary>
+        public static void Add(AttributeType model)
+        {
+            // A null Name passes this check, since only the empty string is tested.
+            if (model.Name == "" || model.MinRange > model.MaxRange || model.Type == 0)
+            {
+                return;
+            }
+            using (var ctx = new DomainDbContext())
+            {
+                ctx.AttributeTypes.Add(model);
+                ctx.SaveChanges();
+            }
+    }
+
+        /// <summary>
+        /// Copies the editable fields onto the stored row; Type and Position are never changed
+        /// here.
+        /// </summary>
+        public static void Update(AttributeType model)
+        {
+            // An Id of 0 marks an entity that was never saved, so there is nothing to update.
+            if (model.Id == 0)
+            {
+                return;
+            }
+            using (var ctx = new DomainDbContext())
+            {
+                var attribute = ctx.AttributeTypes.FirstOrDefault(x => x.Id == model.Id);
+                if (attribute == null)
+                {
+                    return;
+                }
+                attribute.MaxRange = model.MaxRange;
+                attribute.MinRange = model.MinRange;
+                attribute.Name = model.Name;
+                attribute.Question = model.Question;
+                // MultiSelects is not loaded on the tracked entity, so assigning the model's list
+                // attaches those items to it.
+                attribute.MultiSelects = model.MultiSelects;
+                ctx.SaveChanges();
+            }
+        }
+    }
+}
