@@ -19,10 +19,14 @@ namespace Domain.Implementation
             {
                 // Multi-selects, related attributes and classes must be included here because
                 // callers use them after the context is gone.
-                return c.DataSets.Include(x => x.AttributeTypes.Select(y => y.MultiSelects)) //load multiselects into attributes
-                    .Include(x => x.AttributeTypes.Select(y => y.RelatedAttributes))         //load related attributes into attributes
-                    .Include(x => x.DataClasses) //load data classes into dataset
+                var dataSet = c.DataSets.Include(x => x.DataClasses) //load data classes into dataset
                     .FirstOrDefault(x => x.Id == id);
+                if (dataSet != null)
+                    c.Entry(dataSet).Collection(x => x.AttributeTypes).Query()
+                        .Include(y => y.MultiSelects)      //load multiselects into attributes
+                        .Include(y => y.RelatedAttributes) //load related attributes into attributes
+                        .Load();
+                return dataSet;
             }
         }
 

@@ -208,12 +208,12 @@ namespace Domain.Implementation
 
             if (dialogue != null)
             {
-                if (dialogue.AlgorithmType == (int)AlgorithmTypes.NACODAE)
+                if (dialogue.AlgorithmType == (int)CcbrAlgorithms.NaCoDAE)
                 {
                     //New NaCoDAR whit default variables
                     return new NaCoDAE(dialogue, dialogue.RetrievelSet, dialogue.Alpa, 1,1,1,0);
                 }
-                else if (dialogue.AlgorithmType == (int)AlgorithmTypes.INNK)
+                else if (dialogue.AlgorithmType == (int)CcbrAlgorithms.iNNk)
                 {
                     //NEW INNk whit default variables
                     return new INNk(dialogue, dialogue.RetrievelSet, dialogue.Global ? "global" : "local", 1, 1, 0);

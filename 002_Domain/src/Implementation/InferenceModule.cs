@@ -98,7 +98,7 @@ namespace Domain.Implementation
                 {
                     int confidenceUpperBoundDimention = 0;
 
-                    if (int.TryParse(confidenceUpperBound.Value, out confidenceUpperBoundDimention))
+                    if (int.TryParse(confidenceUpperBound.Value, out confidenceUpperBoundDimention) && confidenceUpperBoundDimention > 0)
                     {
                         if (confidenceUpperBoundDimention > 0)
                         {

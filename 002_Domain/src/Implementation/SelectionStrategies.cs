@@ -68,15 +68,15 @@ namespace Domain.Implementation
 
         public static List<List<DataCase>> SplitOnAttribute(AttributeType attribute, List<DataCase> dataCases)
         {
-            if (attribute.Type == (int)AttributeTypeEnum.Boolean)
+            if (attribute.Type == (int)AttributeEnumType.Bool)
             {
                 return SplitOnBoolean(attribute, dataCases);
             }
-            else if (attribute.Type == (int)AttributeTypeEnum.Float || attribute.Type == (int)AttributeTypeEnum.Int)
+            else if (attribute.Type == (int)AttributeEnumType.Double || attribute.Type == (int)AttributeEnumType.Integer)
             {
                 return SplitOnNumeric(attribute, dataCases);
             }
-            else if (attribute.Type == (int)AttributeTypeEnum.Multiselect)
+            else if (attribute.Type == (int)AttributeEnumType.MultiSelect)
             {
                 return SplitOnMulitpleChoice(attribute, dataCases);
             }

@@ -11,6 +11,7 @@ namespace Domain.DTO.DialogueModels
         /// Explicit values pair iNNk with 0, unlike CcbrAlgorithms where NaCoDAE is 0.
         /// </summary>
         iNNk = 0,
-        NaCoDAE = 1
+        NaCoDAE = 1,
+        Jackard = 2
     }
 }

@@ -9,12 +9,12 @@ namespace Domain.Implementation.Master.Implementation
 {
     public class NaCoDAE : ICcbrAlgorithm
     {
-        private DataSet _dataSet;
+        protected DataSet _dataSet;
         private double Alpa = 0.5;
         private int _retrievalSetSize = 5;
         private double _thresholdValue = 0.4;
         private int _thresholdFunction = 0;
-        private int _similartyFunction;
+        protected int _similartyFunction;
 
         public List<DataCase> CaseBase { get; set; }
         public List<DataCase> TestCaseBase { get; set; }
@@ -26,8 +26,8 @@ namespace Domain.Implementation.Master.Implementation
         public List<RelatedAttributesSimulated> AttributeRelations { get; set; }
         private DataClass _currentBestClass;
         private List<ScoreObject> _currentBestScores;
-        private int _attributeSelectionFunction;
-        private double progression = 0;
+        protected int _attributeSelectionFunction;
+        protected double progression = 0;
         private int _inferenceMethod = 0;
 
         /// <summary>
@@ -120,22 +120,21 @@ namespace Domain.Implementation.Master.Implementation
                     if (a == null)
                         continue;
 
-                    if (attribute.Type == (int) AttributeTypes.Boolean ||
-                        attribute.Type == (int) AttributeTypes.Categorical)
+                    if (attribute.Type == (int) AttributeEnumType.Bool ||
+                        attribute.Type == (int) AttributeEnumType.MultiSelect)
                     {
                         if (a.Value == y.Value)
                             k++;
                         else
                             t++;
                     }
-                    else if (attribute.Type == (int) AttributeTypes.Continuous ||
-                             attribute.Type == (int) AttributeTypes.Integer)
+                    else if (attribute.Type == (int) AttributeEnumType.Double ||
+                             attribute.Type == (int) AttributeEnumType.Integer)
                     {
-                        // With the Magic similarity functions a numeric attribute earns partial
+                        // With the iNNk similarity function a numeric attribute earns partial
                         // credit scaled by its range. For example, with range 0..100 and values 30
                         // and 45, the credit is 1 - 15/100 = 0.85. This path never adds to t.
-                        if (_similartyFunction == (int) SimilartyFunctions.Magicwithkoeff ||
-                            _similartyFunction == (int) SimilartyFunctions.Magicwithoutkoeff)
+                        if (_similartyFunction == (int) SimilartyFunctions.iNNk)
                         {
                             // When MaxRange equals MinRange, valueRange is zero, and the division
                             // gives infinity or NaN.
@@ -198,12 +197,12 @@ namespace Domain.Implementation.Master.Implementation
         {
             if (value == "?" || value2 == "?")
                 return 0;
-            if (attributeType == (int) AttributeTypes.Boolean)
+            if (attributeType == (int) AttributeEnumType.Bool)
             {
                 return value == value2 ? 1 : -1;
             }
-            else if (attributeType == (int) AttributeTypes.Continuous ||
-                     attributeType == (int) AttributeTypes.Integer)
+            else if (attributeType == (int) AttributeEnumType.Double ||
+                     attributeType == (int) AttributeEnumType.Integer)
             {
                 double d, d2;
                 // Here points become commas, the reverse of QuerySimilarity. A value that fails to
@@ -252,16 +251,16 @@ namespace Domain.Implementation.Master.Implementation
             List<AttributeType> attributeTypes = _dataSet.AttributeTypes
                 .Where(x => !query.Contains(x)).ToList();
             if (_attributeSelectionFunction ==
-                (int) AttributeSelectionFunctions.EntropyBased)
+                (int) AttributeSelectionFunctions.InformationGain)
             {
                 return
                     SelectionStrategies.GetBestAttributeByEntropy(cases,
                         attributeTypes, _dataSet);
             }
             else if (_attributeSelectionFunction ==
-                     (int) AttributeSelectionFunctions.Heterogeneity)
+                     (int) AttributeSelectionFunctions.OccuranceFrequency)
             {
-                // The Heterogeneity strategy ignores the arguments and reads the RetrievalSet and
+                // The OccuranceFrequency strategy ignores the arguments and reads the RetrievalSet and
                 // CurrentQuery fields instead.
                 return
                     SelectionStrategies.GetBestAttributeHeterogenous(_dataSet,
@@ -445,45 +444,7 @@ namespace Domain.Implementation.Master.Implementation
                         CurrentQuery.Add(nextQuestion);
                         CurrentCase.Attributes.Add(question);
 
-                        if (_inferenceMethod == (int) InferenceMethods.Expanded)
-                        {
-
-                            // The expanded inference replaces the answer list, so every inferred
-                            // attribute is then marked as asked in order to stop it being chosen
-                            // again.
-                            CurrentCase.Attributes =
-                                InferenceModule.InferAnswers(_dataSet.Id,
-                                    CurrentCase.Attributes,
-                                    _dataSet.AttributeTypes);
-                            foreach (var attr in CurrentCase.Attributes)
-                            {
-                                if (!CurrentQuery.Any(x =>
-                                        x.Id == attr.AttributeType.Id))
-                                    CurrentQuery.Add(attr.AttributeType);
-                            }
-                        }
-                        else if (_inferenceMethod == (int) InferenceMethods.Statisticly)
-                        {
-                            List<DataAttribute> inferedAttributes =
-                                InferenceModule.InferAnswersStatisticly(
-                                    AttributeRelations,
-                                    CurrentCase.Attributes,
-                                    _dataSet.AttributeTypes, question);
-                            foreach (var ans in inferedAttributes)
-                            {
-                                if (!CurrentQuery.Any(x => x.Id == ans.AttributeType.Id))
-                                {
-                                    CurrentQuery.Add(ans.AttributeType);
-                                    CurrentCase.Attributes.Add(ans);
-                                }
-                                else
-                                {
-                                    // Attributes that were already asked get their value
-                                    // overwritten by the inferred value.
-                                    CurrentCase.Attributes.FirstOrDefault(x => x.AttributeType.Id == ans.AttributeType.Id).Value = ans.Value;
-                                }
-                            }
-                        }
+                        ApplyInference(question);
                         // Leave-out is on so the tested case, when it sits in CaseBase, cannot
                         // score itself.
                         QuerySimilarity(true);
@@ -496,7 +457,7 @@ namespace Domain.Implementation.Master.Implementation
                         RetrievalSet = temp.Select(x => x.Case).ToList();
 
                         if (_thresholdFunction ==
-                            (int) ThresholdFunctions.ExceedsScore)
+                            (int) ThresholdFunctions.ScoreThresholdExceeded)
                         {
                             // Stops once the best score passes the threshold. With an empty case
                             // base, FirstOrDefault is null here.
@@ -508,7 +469,7 @@ namespace Domain.Implementation.Master.Implementation
                         }
                         else if (_thresholdFunction ==
                                  (int) ThresholdFunctions
-                                     .ClassDistributionEqual)
+                                     .ClassDistributionThresholdExceeded)
                         {
                             if (ClassDistributionThresholdExceeded(RetrievalSet,
                                     _thresholdValue))
@@ -575,6 +536,53 @@ namespace Domain.Implementation.Master.Implementation
             }
             progression = 100;
             return model;
+        }
+
+        /// <summary>
+        /// Adds the answers that the chosen inference method draws from the last answer, and marks
+        /// them as asked.
+        /// </summary>
+        protected void ApplyInference(DataAttribute question)
+        {
+            if (_inferenceMethod == (int) InferenceMethods.RuleBased)
+            {
+
+                // The rule-based inference replaces the answer list, so every inferred
+                // attribute is then marked as asked in order to stop it being chosen
+                // again.
+                CurrentCase.Attributes =
+                    InferenceModule.InferAnswers(_dataSet.Id,
+                        CurrentCase.Attributes,
+                        _dataSet.AttributeTypes);
+                foreach (var attr in CurrentCase.Attributes)
+                {
+                    if (!CurrentQuery.Any(x =>
+                            x.Id == attr.AttributeType.Id))
+                        CurrentQuery.Add(attr.AttributeType);
+                }
+            }
+            else if (_inferenceMethod == (int) InferenceMethods.DataBased)
+            {
+                List<DataAttribute> inferedAttributes =
+                    InferenceModule.InferAnswersStatisticly(
+                        AttributeRelations,
+                        CurrentCase.Attributes,
+                        _dataSet.AttributeTypes, question);
+                foreach (var ans in inferedAttributes)
+                {
+                    if (!CurrentQuery.Any(x => x.Id == ans.AttributeType.Id))
+                    {
+                        CurrentQuery.Add(ans.AttributeType);
+                        CurrentCase.Attributes.Add(ans);
+                    }
+                    else
+                    {
+                        // Attributes that were already asked get their value
+                        // overwritten by the inferred value.
+                        CurrentCase.Attributes.FirstOrDefault(x => x.AttributeType.Id == ans.AttributeType.Id).Value = ans.Value;
+                    }
+                }
+            }
         }
 
         /// <summary>
