@@ -13,7 +13,7 @@ namespace Tests
     /// </summary>
     public static class TestDatabase
     {
-        public static void Create()
+        public static void Create(string extraSql = "")
         {
             var dir = Path.Combine(Path.GetTempPath(), "domain-tests", Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -22,7 +22,7 @@ namespace Tests
             using (var command = connection.CreateCommand())
             {
                 connection.Open();
-                command.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Domain.sql"));
+                command.CommandText = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Domain.sql")) + extraSql;
                 command.ExecuteNonQuery();
             }
         }

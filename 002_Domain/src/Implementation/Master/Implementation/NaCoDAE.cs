@@ -78,10 +78,12 @@ namespace Domain.Implementation.Master.Implementation
             List<ScoreObject> result = new List<ScoreObject>();
             foreach (var patientCase in CaseBase)
             {
-                // The Jackard branch runs before the leave-out check, so it scores the current
-                // case against itself too. It counts answered, non-empty values of the current
-                // case that equal the stored value, divided by the stored case's attribute count;
-                // for example 3 matches out of 12 attributes gives 0.25.
+                //Not lewaveCurrentCaseOut and same case = score 1, since the case is queried for it self
+                if (patientCase.Id == CurrentCase.Id && leaveCurrentCaseOut)
+                    continue;
+                // The Jackard branch counts answered, non-empty values of the current case that
+                // equal the stored value, divided by the stored case's attribute count; for
+                // example 3 matches out of 12 attributes gives 0.25.
                 if (_similartyFunction == (int) SimilartyFunctions.Jackard)
                 {
                     var ap = CurrentCase.Attributes.Where(attr =>
@@ -104,9 +106,6 @@ namespace Domain.Implementation.Master.Implementation
                 // current case, adds to neither.
                 double k = 0;
                 double t = 0;
-                //Not lewaveCurrentCaseOut and same case = score 1, since the case is queried for it self
-                if (patientCase.Id == CurrentCase.Id && leaveCurrentCaseOut)
-                    continue;
                 foreach (var attribute in CurrentQuery)
                 {
                     var y = patientCase.Attributes.FirstOrDefault(x =>

@@ -1,0 +1,60 @@
+using System.Linq;
+using System.Web.Mvc;
+using Domain.DTO.DialogueModels;
+using Master;
+using Master.Controllers;
+using Master.Models;
+using Xunit;
+
+namespace Tests
+{
+    public class ControllerTests
+    {
+        [Fact]
+        public void DatasetTestListsTheOptionsAndRunsBothAlgorithmsWithProgress()
+        {
+            TestDatabase.Create();
+            MvcApplication.ImportDataSets();
+            var controller = new DatasetTestController();
+
+            var options = (DatasetViewModel) ((ViewResult) controller.Index()).Model;
+            Assert.Equal(Enumerable.Range(1, 10), options.DataSets.Select(x => x.Id));
+            Assert.Equal(new[] { CcbrAlgorithms.NaCoDAE, CcbrAlgorithms.iNNk }, options.Algorithms);
+            Assert.Equal(new[] { 3, 3, 3, 3 }, new[] { options.SimilartyFunctions.Length, options.AttributeSelectionFunctions.Length, options.ThresholdFunctions.Length, options.InferenceMethods.Length });
+
+            var nacodae = (LeaveOneOutResultModel) ((PartialViewResult) controller.StartDataSet(1)).Model;
+            Assert.Equal(5, nacodae.RetrievalSetSize);
+            Assert.Equal(100d, ((JsonResult) controller.GetProgress()).Data);
+            var innk = (LeaveOneOutResultModel) ((PartialViewResult) controller.StartDataSet(9, 1, k: 3, localOrGlobal: "global")).Model;
+            Assert.Equal(new object[] { 3, "global", 8d }, new object[] { innk.K, innk.LocalOrGlobal, innk.CaseBaseCount });
+            Assert.Equal(100d, ((JsonResult) controller.GetProgress()).Data);
+        }
+
+        [Fact]
+        public void DialogueRunsFromTheFirstQuestionToItsResult()
+        {
+            TestDatabase.Create();
+            MvcApplication.ImportDataSets();
+            var controller = new DialogueController();
+            string[] fertility = { "Female", "false", "false", "false", "false", "false", "20", "30", "true", "None" };
+            var secondLevel = Domain.Implementation.DataCaseRepository.GetAllForDataset(9, false).First();
+
+            var view = (ViewResult) controller.Index();
+            Assert.Equal("StartDialogue", view.ViewName);
+            var question = ((DialogueModel.QuestionViewModel) view.Model).Question;
+            DialogueModel.QuestionViewModel state = null;
+            for (var step = 0; step < 30 && question != null; step++)
+            {
+                var answer = question.Id >= 165 ? fertility[question.Id - 165] : secondLevel.Attributes.First(x => x.AttributeType.Id == question.Id).Value;
+                state = (DialogueModel.QuestionViewModel) ((PartialViewResult) controller.PostAnswer(answer, question.Id == 171 ? "30" : null, question.Id)).Model;
+                if (question.Id == 171)
+                    Assert.Equal(new[] { "171=20", "172=30" }, state.CurrentQuery.Skip(state.CurrentQuery.Count - 2).Select(x => x.AttributeType.Id + "=" + x.Value));
+                question = state.Question;
+                Assert.Equal(question?.Id ?? 0, state.QuestionId);
+            }
+
+            Assert.True(state.Finished);
+            Assert.Equal("Normal", state.DataClass.Name);
+        }
+    }
+}

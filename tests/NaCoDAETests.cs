@@ -1,0 +1,85 @@
+using System.Linq;
+using Domain.DTO.DialogueModels;
+using Domain.Implementation;
+using Domain.Implementation.Master.Implementation;
+using Xunit;
+
+namespace Tests
+{
+    public class NaCoDAETests
+    {
+        [Theory]
+        [InlineData(ThresholdFunctions.ScoreThresholdExceeded)]
+        [InlineData(ThresholdFunctions.ClassDistributionThresholdExceeded)]
+        [InlineData(ThresholdFunctions.AverageThresholdExceeded)]
+        public void LeaveOneOutStopsByTheThresholdFunctionUnderEachSelection(ThresholdFunctions thresholdFunction)
+        {
+            TestDatabase.Create();
+            ImportDataSetRepository.AddAcuteInflammationsDataSet();
+            var dataSet = DatasetRepository.GetById(1);
+
+            foreach (AttributeSelectionFunctions selection in new[] { 0, 1, 2 })
+            {
+                var never = new NaCoDAE(dataSet, 3, 2, (int) thresholdFunction, 1, (int) selection);
+                var result = never.LeaveOneOutTest();
+                Assert.Equal(new[] { 6, 6, 6 }, new[] { result.Shortest, result.Longest, (int) result.NumberOfQuestionsAsked });
+                Assert.Equal(12, result.CaseBaseCount);
+                Assert.InRange(result.PercentCorrect, 0, 1);
+                Assert.Equal(thresholdFunction.ToString(), result.ThresholdFunction);
+                Assert.Equal(selection.ToString(), result.AttributeSelectionFunction);
+                Assert.Equal(100, never.GetProgression());
+
+                var always = new NaCoDAE(dataSet, 3, -1, (int) thresholdFunction, 1, (int) selection).LeaveOneOutTest();
+                Assert.Equal(new[] { 1, 1 }, new[] { always.Shortest, always.Longest });
+            }
+        }
+
+        [Fact]
+        public void RuleBasedInferenceAnswersQuestionsOfDataSetSix()
+        {
+            TestDatabase.Create();
+            ImportDataSetRepository.AddSmokingDataSet();
+            var dataSet = DatasetRepository.GetById(6);
+
+            Assert.Equal(8, new NaCoDAE(dataSet, 3, 2, 0, 1, 0, (int) InferenceMethods.None).LeaveOneOutTest().NumberOfQuestionsAsked);
+            Assert.True(new NaCoDAE(dataSet, 3, 2, 0, 1, 0, (int) InferenceMethods.RuleBased).LeaveOneOutTest().NumberOfQuestionsAsked < 8);
+        }
+
+        [Fact]
+        public void AttributeCombinerStoresTheRelationsThatDataBasedInferenceReads()
+        {
+            TestDatabase.Create();
+            ImportDataSetRepository.AddAcuteInflammationsDataSet();
+            var dataSet = DatasetRepository.GetById(1);
+            var ids = dataSet.AttributeTypes.Select(x => x.Id).ToList();
+            Assert.Equal(6, new NaCoDAE(dataSet, 3, 2, 0, 1, 0, (int) InferenceMethods.DataBased).LeaveOneOutTest().NumberOfQuestionsAsked);
+
+            var rules = new NaCoDAE(dataSet).RunAttributeCombiner();
+            new NaCoDAE(dataSet).RunAttributeCombiner();
+
+            var stored = DataAttributeRepository.GetAttributeRelations(ids);
+            Assert.NotEmpty(rules);
+            Assert.Equal(rules.Count, stored.Count);
+            Assert.All(rules, r => Assert.True(r.Item3 >= r.Item4 * 0.85));
+            Assert.True(new NaCoDAE(dataSet, 3, 2, 0, 1, 0, (int) InferenceMethods.DataBased).LeaveOneOutTest().NumberOfQuestionsAsked < 6);
+            var lumbar = stored.First();
+            Assert.Contains(new NaCoDAE(dataSet).CheckForRelatedAttribute(lumbar.AttributeId, lumbar.Value), x => x.Id == lumbar.Id);
+        }
+
+        [Fact]
+        public void WriteResultsToFileAppends()
+        {
+            var log = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Content/Logs/Nacodae.txt");
+            System.IO.File.Delete(log);
+            TestDatabase.Create();
+            var nacodae = new NaCoDAE(DatasetRepository.GetById(1));
+
+            nacodae.WriteResultsToFile("first", 5, "t", "s", "f", "i", 0.4, 0.5, 0.75, 6, 1);
+            nacodae.WriteResultsToFile("second", 5, "t", "s", "f", "i", 0.4, 0.5, 0.75, 6, 1);
+
+            var text = System.IO.File.ReadAllText(log);
+            Assert.True(text.IndexOf("DataSet: first") < text.IndexOf("DataSet: second"));
+            Assert.Contains("PercentCorrect: 0.75", text);
+        }
+    }
+}
