@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Domain.DTO;
+using Domain.DTO.DialogueModels;
 using Domain.Implementation;
 using Domain.Implementation.Master.Implementation;
 using Xunit;
@@ -79,12 +80,13 @@ INSERT INTO DataAttributes (Value, AttributeType_Id, DataSet_Id, DataCase_Id) VA
             Assert.Equal("iNNk", result.SimilartyFunction);
             Assert.Equal("OccuranceFrequency", result.AttributeSelectionFunction);
 
-            var all = new INNk(dataSet, 12, localOrGlobal, 1, 2, 0).LeaveOneOutTest();
+            var all = new INNk(dataSet, 12, localOrGlobal, (int) SimilartyFunctions.Jackard, 2, 0).LeaveOneOutTest();
             Assert.Equal(new[] { 6, 6, 6 }, new[] { all.Shortest, all.Longest, all.NumberOfQuestionsTotal });
             Assert.Equal(12, all.K);
             Assert.Equal(12, all.CaseBaseCount);
             // With every other case as a neighbour, the target class is the majority of the other
-            // eleven: never the tested case's own class in these balanced classes.
+            // eleven: never the tested case's own class in these balanced classes, as long as the
+            // tested case is left out of the scoring.
             Assert.Equal(0, all.NumberOfMatchingCases);
         }
     }

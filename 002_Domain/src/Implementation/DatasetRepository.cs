@@ -19,13 +19,17 @@ namespace Domain.Implementation
             {
                 // Multi-selects, related attributes and classes must be included here because
                 // callers use them after the context is gone.
+                // The attribute types come in a second query: the SQLite provider cannot translate
+                // the APPLY join that one query with these nested includes needs.
                 var dataSet = c.DataSets.Include(x => x.DataClasses) //load data classes into dataset
                     .FirstOrDefault(x => x.Id == id);
-                if (dataSet != null)
-                    c.Entry(dataSet).Collection(x => x.AttributeTypes).Query()
-                        .Include(y => y.MultiSelects)      //load multiselects into attributes
-                        .Include(y => y.RelatedAttributes) //load related attributes into attributes
-                        .Load();
+                if (dataSet == null)
+                    return null;
+                c.Entry(dataSet).Collection(x => x.AttributeTypes).Query()
+                    .Include(y => y.MultiSelects)      //load multiselects into attributes
+                    .Include(y => y.RelatedAttributes) //load related attributes into attributes
+                    .Load();
+                dataSet.AttributeTypes = dataSet.AttributeTypes ?? new List<AttributeType>();
                 return dataSet;
             }
         }
