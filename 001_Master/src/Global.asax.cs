@@ -40,12 +40,14 @@ namespace Master
 				ImportDataSetRepository.AddHeartDiseaseDataSet,
 				ImportDataSetRepository.AddFertilityDataSet
 			};
-			for (var dataSetId = 1; dataSetId <= importers.Length; dataSetId++)
+			using (var context = new DomainDbContext())
 			{
-				var cases = DataCaseRepository.GetAllForDataset(dataSetId, false);
-				if (cases != null && !cases.Any())
+				for (var dataSetId = 1; dataSetId <= importers.Length; dataSetId++)
 				{
-					importers[dataSetId - 1]();
+					if (!context.DataCases.Any(x => x.DataSet.Id == dataSetId))
+					{
+						importers[dataSetId - 1]();
+					}
 				}
 			}
 		}
