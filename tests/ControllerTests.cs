@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Web.Mvc;
 using Domain.DTO.DialogueModels;
+using Domain.Implementation;
 using Master;
 using Master.Controllers;
 using Master.Models;
@@ -25,6 +26,9 @@ namespace Tests
             var nacodae = (LeaveOneOutResultModel) ((PartialViewResult) controller.StartDataSet(1)).Model;
             Assert.Equal(5, nacodae.RetrievalSetSize);
             Assert.Equal(100d, ((JsonResult) controller.GetProgress()).Data);
+            var dataBased = (LeaveOneOutResultModel) ((PartialViewResult) controller.StartDataSet(1, inferenceMethod: (int) InferenceMethods.DataBased)).Model;
+            Assert.NotEmpty(DataAttributeRepository.GetAttributeRelations(DatasetRepository.GetById(1).AttributeTypes.Select(x => x.Id).ToList()));
+            Assert.True(dataBased.NumberOfQuestionsAsked < nacodae.NumberOfQuestionsAsked);
             var innk = (LeaveOneOutResultModel) ((PartialViewResult) controller.StartDataSet(9, 1, k: 3, localOrGlobal: "global")).Model;
             Assert.Equal(new object[] { 3, "global", 8d }, new object[] { innk.K, innk.LocalOrGlobal, innk.CaseBaseCount });
             Assert.Equal(100d, ((JsonResult) controller.GetProgress()).Data);
@@ -47,7 +51,8 @@ namespace Tests
             {
                 var answer = question.Id >= 165 ? fertility[question.Id - 165] : secondLevel.Attributes.First(x => x.AttributeType.Id == question.Id).Value;
                 state = (DialogueModel.QuestionViewModel) ((PartialViewResult) controller.PostAnswer(answer, question.Id == 171 ? "30" : null, question.Id)).Model;
-                if (question.Id == 171)
+                // When 171 is the last top-level question, the state is already the next dialogue's.
+                if (question.Id == 171 && state.Message == "")
                     Assert.Equal(new[] { "171=20", "172=30" }, state.CurrentQuery.Skip(state.CurrentQuery.Count - 2).Select(x => x.AttributeType.Id + "=" + x.Value));
                 question = state.Question;
                 Assert.Equal(question?.Id ?? 0, state.QuestionId);

@@ -51,6 +51,10 @@ namespace Master.Controllers
 		public ActionResult StartDataSet(int datasetId, int algorithm = 0, int thresholdFunc = 0, int simFunc = 0, int attrSelectFunc = 0, int k = 0, string localOrGlobal = "", int retrievalSetSize = 5, double thresholdValue = 0.4, int inferenceMethod = 0)
 		{
 			var dataSet = DatasetRepository.GetById(datasetId);
+			// DataBased inference reads the rules mined from the stored cases; this stores those
+			// not stored yet, before the algorithm below reads them.
+			if (inferenceMethod == (int) InferenceMethods.DataBased)
+				new NaCoDAE(dataSet).RunAttributeCombiner();
 			// 0 selects NaCoDAE, 1 selects INNk; any other number falls back to NaCoDAE with fixed
 			// settings and ignores the posted ones.
 			switch (algorithm)
