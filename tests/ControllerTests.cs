@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Web;
 using System.Web.Mvc;
+using System.Web.Routing;
 using Domain.DTO.DialogueModels;
 using Domain.Implementation;
 using Master;
@@ -11,6 +14,27 @@ namespace Tests
 {
     public class ControllerTests
     {
+        /// <summary>
+        /// Gives the controller a session of its own, as each user's browser has.
+        /// </summary>
+        private static T WithSession<T>(T controller) where T : Controller
+        {
+            controller.ControllerContext = new ControllerContext(new SessionContext(), new RouteData(), controller);
+            return controller;
+        }
+
+        private class Session : HttpSessionStateBase
+        {
+            private readonly Dictionary<string, object> _items = new Dictionary<string, object>();
+            public override object this[string name] { get { _items.TryGetValue(name, out var value); return value; } set { _items[name] = value; } }
+        }
+
+        private class SessionContext : HttpContextBase
+        {
+            private readonly HttpSessionStateBase _session = new Session();
+            public override HttpSessionStateBase Session => _session;
+        }
+
         [Fact]
         public void DatasetTestListsTheOptionsAndRunsBothAlgorithmsWithProgress()
         {
@@ -39,7 +63,7 @@ namespace Tests
         {
             TestDatabase.Create();
             MvcApplication.ImportDataSets();
-            var controller = new DialogueController();
+            var controller = WithSession(new DialogueController());
             string[] fertility = { "Female", "false", "false", "false", "false", "false", "20", "30", "true", "None" };
             var secondLevel = Domain.Implementation.DataCaseRepository.GetAllForDataset(9, false).First();
 
@@ -51,6 +75,11 @@ namespace Tests
             {
                 var answer = question.Id >= 165 ? fertility[question.Id - 165] : secondLevel.Attributes.First(x => x.AttributeType.Id == question.Id).Value;
                 state = (DialogueModel.QuestionViewModel) ((PartialViewResult) controller.PostAnswer(answer, question.Id == 171 ? "30" : null, question.Id)).Model;
+                // A second user who starts a consultation leaves this one's answers as they were.
+                if (step == 0)
+                    WithSession(new DialogueController()).Index();
+                if (question.Id >= 165 && state.Message == "")
+                    Assert.Contains("165=Female", state.CurrentQuery.Select(x => x.AttributeType.Id + "=" + x.Value));
                 // When 171 is the last top-level question, the state is already the next dialogue's.
                 if (question.Id == 171 && state.Message == "")
                     Assert.Equal(new[] { "171=20", "172=30" }, state.CurrentQuery.Skip(state.CurrentQuery.Count - 2).Select(x => x.AttributeType.Id + "=" + x.Value));

@@ -52,6 +52,10 @@ namespace Tests
             Assert.Equal("Your results are: " + result.DataClass.Name, result.Message);
             Assert.Equal("Normal", result.DataClass.Name);
             Assert.All(result.ScoreObjects, x => Assert.Equal(result.DataClass.Id, x.Case.DataClass.Id));
+
+            // With no algorithm for the Fertility data set, the top-level class is the result.
+            TestDatabase.Create("UPDATE DataSets SET AlgorithmType = 2 WHERE Id = 9;");
+            Assert.Equal("Your results are: Fertility", Consult(Fertility, null).Last().Message);
         }
 
         [Fact]

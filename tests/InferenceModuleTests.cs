@@ -56,6 +56,13 @@ namespace Tests
             Assert.Empty(InferenceModule.InferAnswersStatisticly(relations.Take(1).ToList(), query, attributes, answer, 0.91));
             // The chain moves on to attribute 3 and then stops where no relation matches.
             Assert.Equal(new[] { 3, 4 }, InferenceModule.InferAnswersStatisticly(relations, query, attributes, answer, 0, 5).Select(x => x.AttributeType.Id));
+            // The next step follows the value just suggested, 3 = false, not the answer's value.
+            var chain = new List<RelatedAttributesSimulated>
+            {
+                new RelatedAttributesSimulated { AttributeId = 1, Value = "true", RelatedAttributeId = 3, RelatedValue = "false", Probability = 0.9 },
+                new RelatedAttributesSimulated { AttributeId = 3, Value = "false", RelatedAttributeId = 4, RelatedValue = "true", Probability = 0.9 }
+            };
+            Assert.Equal(new[] { 3, 4 }, InferenceModule.InferAnswersStatisticly(chain, query, attributes, answer, 0, 2).Select(x => x.AttributeType.Id));
             Assert.Empty(InferenceModule.InferAnswersStatisticly(relations, query, attributes, null));
             query.Add(new DataAttribute { AttributeType = attributes[2], Value = "false" });
             Assert.Empty(InferenceModule.InferAnswersStatisticly(relations, query, attributes, answer));

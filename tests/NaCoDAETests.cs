@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using Domain.DTO;
 using Domain.DTO.DialogueModels;
 using Domain.Implementation;
 using Domain.Implementation.Master.Implementation;
@@ -32,6 +34,38 @@ namespace Tests
                 var always = new NaCoDAE(dataSet, 3, -1, (int) thresholdFunction, 1, (int) selection).LeaveOneOutTest();
                 Assert.Equal(new[] { 1, 1 }, new[] { always.Shortest, always.Longest });
             }
+        }
+
+        [Fact]
+        public void LeaveOneOutAsksPastAValueACaseLacks()
+        {
+            TestDatabase.Create();
+            ImportDataSetRepository.AddAcuteInflammationsDataSet();
+            var dataSet = DatasetRepository.GetById(1);
+            var nacodae = new NaCoDAE(dataSet, 3, 2, 0, 1, 0);
+            var innk = new INNk(dataSet, 12, "global", (int) SimilartyFunctions.Jackard, 2, 0);
+            nacodae.CaseBase[0].Attributes.RemoveAt(0);
+            innk.CaseBase[0].Attributes.RemoveAt(0);
+
+            Assert.Equal(6, nacodae.LeaveOneOutTest().Longest);
+            Assert.Equal(6, innk.LeaveOneOutTest().Longest);
+        }
+
+        [Fact]
+        public void NumericValuesCompareUnderTheInvariantCultureAndAZeroRange()
+        {
+            TestDatabase.Create();
+            var attribute = new AttributeType { Id = 1, Type = (int) AttributeEnumType.Integer, MinRange = 5, MaxRange = 5 };
+            var nacodae = new NaCoDAE(DatasetRepository.GetById(1), simFunc: (int) SimilartyFunctions.iNNk)
+            {
+                CaseBase = new[] { "5", "6" }.Select(v => Build.Case(1, new List<AttributeType> { attribute }, v)).ToList(),
+                CurrentCase = Build.Case(1, new List<AttributeType> { attribute }, "5"),
+                CurrentQuery = new List<AttributeType> { attribute }
+            };
+
+            nacodae.QuerySimilarity();
+            Assert.Equal(new[] { 1d, 0d }, nacodae.Scores.Select(x => x.Score));
+            Assert.Equal(-1, nacodae.CheckIfEqual((int) AttributeEnumType.Double, "3.5", "35"));
         }
 
         [Fact]

@@ -11,7 +11,7 @@ namespace Tests
         [Fact]
         public void AddGetAndUpdate()
         {
-            TestDatabase.Create();
+            TestDatabase.Create("UPDATE DataCases SET TrainingCase = 1 WHERE Id = 1;");
             var dataSet = DatasetRepository.Add(new DataSet { Name = "New", DataClasses = new List<DataClass> { new DataClass { Name = "A" } } });
             Assert.Contains(DatasetRepository.GetAll(), x => x.Id == dataSet.Id && x.Name == "New");
             Assert.Equal("A", DatasetRepository.GetById(dataSet.Id).DataClasses.Single().Name);
@@ -20,6 +20,8 @@ namespace Tests
             Assert.Equal("B", DataClassRepository.GetById(dataClass.Id).Name);
             var dataCase = DataCaseRepository.Add(dataSet.Id, dataClass.Id);
             Assert.Equal(dataClass.Id, DataCaseRepository.GetById(dataCase.Id).DataClass.Id);
+            // Only the test cases of data set 10: all but the training case 1.
+            Assert.Equal(DataCaseRepository.GetAllForDataset(10, false).Select(x => x.Id).Where(x => x != 1), DataCaseRepository.GetAllForDataset(10, true).Select(x => x.Id));
             var attribute = DataAttributeRepository.Add(dataSet.Id, 1, "38,5");
             Assert.Equal(1, DataAttributeRepository.GetById(attribute.Id).AttributeType.Id);
 
@@ -29,6 +31,13 @@ namespace Tests
             type.MaxRange = 300;
             AttributeTypeRepository.Update(type);
             Assert.Equal(new object[] { "Body weight", 300 }, new object[] { AttributeTypeRepository.GetById(175).Name, AttributeTypeRepository.GetById(175).MaxRange });
+
+            // Saved choices stay single, a left-out one is unlinked and a new one is added.
+            var nausea = AttributeTypeRepository.GetById(2);
+            nausea.MultiSelects.RemoveAt(1);
+            nausea.MultiSelects.Add(new MultiSelect { Name = "sometimes" });
+            AttributeTypeRepository.Update(nausea);
+            Assert.Equal(new[] { "yes", "sometimes" }, AttributeTypeRepository.GetById(2).MultiSelects.Select(x => x.Name));
         }
 
         [Fact]

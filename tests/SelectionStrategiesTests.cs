@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Domain.DTO;
+using Domain.DTO.DialogueModels;
 using Domain.Implementation;
 using Xunit;
 
@@ -24,9 +25,9 @@ namespace Tests
 
             Assert.Equal(1.0, SelectionStrategies.GetEntropy(cases, Classes), 6);
             Assert.Equal(0.0, SelectionStrategies.GetEntropy(new List<DataCase>(), Classes));
-            // Child entropies are summed unweighted: a split that separates nothing loses 1.
+            // Child entropies are weighted by child size: a split that separates nothing gains 0.
             Assert.Equal(1.0, SelectionStrategies.GetGain(cases, SelectionStrategies.SplitOnAttribute(attributes[0], cases), Classes), 6);
-            Assert.Equal(-1.0, SelectionStrategies.GetGain(cases, SelectionStrategies.SplitOnAttribute(attributes[1], cases), Classes), 6);
+            Assert.Equal(0.0, SelectionStrategies.GetGain(cases, SelectionStrategies.SplitOnAttribute(attributes[1], cases), Classes), 6);
             var dataSet = new DataSet { DataClasses = Classes };
             Assert.Same(attributes[0], SelectionStrategies.GetBestAttributeByEntropy(cases, attributes.AsEnumerable().Reverse().ToList(), dataSet));
         }
@@ -68,6 +69,17 @@ namespace Tests
             Assert.Same(cases[2], Assert.Single(boolSplit[1]));
             var choiceSplit = SelectionStrategies.SplitOnAttribute(attributes[1], cases);
             Assert.Equal(new[] { 2, 1 }, choiceSplit.Select(x => x.Count));
+        }
+
+        [Fact]
+        public void MagicSelectionTakesAnAttributeTheBestScoringCaseLacks()
+        {
+            var attributes = new List<AttributeType> { Build.Attribute(1, AttributeEnumType.Bool), Build.Attribute(2, AttributeEnumType.Bool) };
+            var best = Build.Case(1, attributes, "true");
+            var cases = new List<DataCase> { best, Build.Case(2, attributes, "false", "true") };
+            var scores = new List<ScoreObject> { new ScoreObject { Case = best, Score = 1 } };
+
+            Assert.Same(attributes[1], SelectionStrategies.GetBestAttributeByMagic(new DataSet { AttributeTypes = attributes }, best.DataClass, scores, cases, cases, attributes.Take(1).ToList()));
         }
 
         [Fact]

@@ -57,24 +57,27 @@ namespace Master.Controllers
 				new NaCoDAE(dataSet).RunAttributeCombiner();
 			// 0 selects NaCoDAE, 1 selects INNk; any other number falls back to NaCoDAE with fixed
 			// settings and ignores the posted ones.
+			ICcbrAlgorithm method;
 			switch (algorithm)
 			{
 				case 0:
-					_method = new NaCoDAE(dataSet, retrievalSetSize, thresholdValue, thresholdFunc, simFunc, attrSelectFunc, inferenceMethod);
+					method = new NaCoDAE(dataSet, retrievalSetSize, thresholdValue, thresholdFunc, simFunc, attrSelectFunc, inferenceMethod);
 					break;
 				case 1:
 					// INNk ignores retrievalSetSize, thresholdValue and thresholdFunc.
-					_method = new INNk(dataSet, k, localOrGlobal, simFunc, attrSelectFunc, inferenceMethod);
+					method = new INNk(dataSet, k, localOrGlobal, simFunc, attrSelectFunc, inferenceMethod);
 					break;
 				default:
-					_method = new NaCoDAE(dataSet, 5, 0.4, 0, 1, 2, 0);
+					method = new NaCoDAE(dataSet, 5, 0.4, 0, 1, 2, 0);
 					break;
 			}
 
 
-			// Runs synchronously, so this request blocks until the whole test completes while
-			// GetProgress is polled from other requests.
-			var resultViewModel = _method.LeaveOneOutTest();
+			// The local runs this request's own test; the field only lets GetProgress report on
+			// the latest one. Runs synchronously, so this request blocks until the whole test
+			// completes while GetProgress is polled from other requests.
+			_method = method;
+			var resultViewModel = method.LeaveOneOutTest();
 			return PartialView(resultViewModel);
 		}
 

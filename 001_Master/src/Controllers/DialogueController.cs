@@ -9,10 +9,15 @@ using QuestionViewModel = Master.Models.DialogueModel.QuestionViewModel;
 {
 	public class DialogueController : Controller
 	{
+		/// <summary>
+		/// Each user's session keeps a consultation of its own.
+		/// </summary>
+		private DialogueManager Manager => (DialogueManager) (Session["DialogueManager"] ?? (Session["DialogueManager"] = new DialogueManager()));
+
 		// GET: Dialogue
 		public ActionResult Index()
 		{
-			var beginModel = DialogueManager.GetInstance().StartDialogue();
+			var beginModel = Manager.StartDialogue();
 
 			var viewModel = new QuestionViewModel
 			{
@@ -35,8 +40,8 @@ using QuestionViewModel = Master.Models.DialogueModel.QuestionViewModel;
 				value = value + "-" + extraValue;
 			}
 
-			DialogueManager.GetInstance().AddAnswerToQuestion(value, attributeValueId);
-			var model = DialogueManager.GetInstance().GetNextQuestion();
+			Manager.AddAnswerToQuestion(value, attributeValueId);
+			var model = Manager.GetNextQuestion();
 
 			var viewModel = new QuestionViewModel
 			{

@@ -50,7 +50,7 @@ namespace Domain.Implementation
             }
             using (var ctx = new DomainDbContext())
             {
-                var attribute = ctx.AttributeTypes.FirstOrDefault(x => x.Id == model.Id);
+                var attribute = ctx.AttributeTypes.Include(x => x.MultiSelects).FirstOrDefault(x => x.Id == model.Id);
                 if (attribute == null)
                 {
                     return;
@@ -59,9 +59,10 @@ namespace Domain.Implementation
                 attribute.MinRange = model.MinRange;
                 attribute.Name = model.Name;
                 attribute.Question = model.Question;
-                // MultiSelects is not loaded on the tracked entity, so assigning the model's list
-                // attaches those items to it.
-                attribute.MultiSelects = model.MultiSelects;
+                // MultiSelects is loaded on the tracked entity: a choice the model holds that is
+                // already saved is taken as its stored row, a new one is added, and the choices
+                // left out lose their link.
+                attribute.MultiSelects = model.MultiSelects?.Select(x => ctx.MultiSelects.Find(x.Id) ?? x).ToList();
                 ctx.SaveChanges();
             }
         }

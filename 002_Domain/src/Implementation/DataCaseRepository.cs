@@ -38,8 +38,10 @@ namespace Domain.Implementation
                     return null;
                 }
 
+                // testData keeps only the test cases, those not flagged as training; without it every
+                // case is returned.
                 var data = c.DataCases.Include(x => x.Attributes).Include(x => x.Attributes.Select(y => y.AttributeType))
-                    .Include(x => x.DataClass).Include(x=>x.DataSet).Where(x => x.DataSet.Id == datasetId).ToList();
+                    .Include(x => x.DataClass).Include(x=>x.DataSet).Where(x => x.DataSet.Id == datasetId && (!testData || !x.TrainingCase)).ToList();
 
                 foreach (var dataCase in data)
                 {

@@ -7,11 +7,11 @@ using Domain.Implementation.Master.Implementation;
 namespace Domain.Implementation
 {
     /// <summary>
-    /// All dialogue state is static, so every caller of this process shares one consultation.
+    /// Each instance holds one consultation; callers that share an instance share its dialogue.
     /// </summary>
     public class DialogueManager
     {
-        //Makes this class a singleton, only one instance
+        //GetInstance hands out one shared instance
         #region singleton
         static DialogueManager _manager;
         #endregion
@@ -21,10 +21,10 @@ namespace Domain.Implementation
         /// The bottom entry is always the top-level dialogue; a second entry is the
         /// condition-specific dialogue.
         /// </summary>
-        static Stack<ICcbrAlgorithm> _goalStack;
-        static AttributeType _currentQuery;
-        static List<DataAttribute> _answers;
-        static DataSet _topLevelDialogue;
+        Stack<ICcbrAlgorithm> _goalStack;
+        AttributeType _currentQuery;
+        List<DataAttribute> _answers;
+        DataSet _topLevelDialogue;
         #endregion
 
         /// <summary>
@@ -81,13 +81,13 @@ namespace Domain.Implementation
             if (currentDialogue.Question == null)
             {    
                 // Only the top-level dialogue is running, so its best class picks the specific
-                // dialogue to push next.
-                if (_goalStack.Count == 1)
+                // dialogue to push next. A class that no dataset continues is the result, given
+                // below.
+                var nextDialogue = _goalStack.Count == 1 ? GetNewDialogueFromClass(currentDialogue.DataClass) : null;
+                if (nextDialogue != null)
                 {
                     //Push next goal on the stack
-                    _goalStack.Push(GetNewDialogueFromClass(currentDialogue.DataClass));
-                    // If no dataset matches the class name, GetNewDialogueFromClass returns null
-                    // and that null is pushed.
+                    _goalStack.Push(nextDialogue);
                     if (currentDialogue.DataClass.Name == "Fertility")
                     {
                         message = "We can help you with a Fertility consultation, please answer the questions below";
@@ -159,7 +159,7 @@ namespace Domain.Implementation
             DataAttribute attribute = new DataAttribute();
 
             // Answers given before StartDialogue are ignored.
-            if (_goalStack.Count > 0)
+            if (_goalStack?.Count > 0)
             {
                 // A range answer such as "20-30" to attribute 171 is split: "20" goes to 171 and
                 // "30" to top-level attribute 172.

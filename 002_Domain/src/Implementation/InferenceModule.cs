@@ -183,6 +183,7 @@ namespace Domain.Implementation
             var relatedAttributes = new List<DataAttribute>();
             int i = 0;
             int lastAttributeId = lastAnswer != null ? lastAnswer.AttributeType.Id : 0;
+            string lastValue = lastAnswer != null ? lastAnswer.Value : null;
             for (; i < numberOfIterationsAhead; i++)
             {
 
@@ -193,7 +194,7 @@ namespace Domain.Implementation
                     // so the default threshold of 0 keeps every relation with a non-negative
                     // probability.
                     var matchedRelatedAttribute = attributeRelations
-                  .Where(x => x.AttributeId == lastAttributeId && x.Value == lastAnswer.Value && x.Probability>=probabilityThreshold).OrderByDescending(x => x.Probability);
+                  .Where(x => x.AttributeId == lastAttributeId && x.Value == lastValue && x.Probability>=probabilityThreshold).OrderByDescending(x => x.Probability);
                     if (matchedRelatedAttribute.Any() )
                     {
                         var n = 0;
@@ -219,10 +220,10 @@ namespace Domain.Implementation
                                         Value = relatedAttribute.RelatedValue
                                     });
                                     // Later passes of the outer loop look up relations by this new
-                                    // id. They still match on lastAnswer.Value, not on the value
-                                    // just suggested. If several relations add types, the last one
-                                    // added decides the next pass.
+                                    // id and the value just suggested. If several relations add
+                                    // types, the last one added decides the next pass.
                                     lastAttributeId = relatedAttributeType.Id;
+                                    lastValue = relatedAttribute.RelatedValue;
                                 }
 
                             }

@@ -38,9 +38,8 @@ namespace Domain.Implementation
 
             foreach (var childCase in childCases)
             {
-                // Child entropies are summed without weighting by child size, so the gain is not
-                // the size-weighted information gain and can come out negative.
-                sumEntroypChild += GetEntropy(childCase, dataClasses);
+                // Each child's entropy is weighted by its share of the cases.
+                sumEntroypChild += (double) childCase.Count / cases.Count * GetEntropy(childCase, dataClasses);
             }
 
             var entropyParent = GetEntropy(cases, dataClasses);
@@ -260,7 +259,7 @@ namespace Domain.Implementation
                         else
                         {
                             //if the attribute examined from the current case, does not match the same attribute from the current best scoring case
-                            if (currentBestScores.FirstOrDefault().Case.Attributes.FirstOrDefault(x => x.AttributeType.Id == attributeType.Id).Value != value.Value)
+                            if (currentBestScores.FirstOrDefault().Case.Attributes.FirstOrDefault(x => x.AttributeType.Id == attributeType.Id)?.Value != value.Value)
                             {
                                 handledBYs.Add(value.Value);
                             }

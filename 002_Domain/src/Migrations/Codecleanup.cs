@@ -6,15 +6,17 @@ namespace Domain.Migrations
     {
         public override void Up()
         {
-            // Adding Position before dropping Possition leaves a window to copy values, but
-            // nothing here copies them, so existing positions become zero.
+            // Position is added before Possition is dropped, so the stored positions are copied
+            // across in between.
             AddColumn("dbo.AttributeTypes", "Position", c => c.Int(nullable: false));
+            Sql("UPDATE dbo.AttributeTypes SET Position = Possition");
             DropColumn("dbo.AttributeTypes", "Possition");
         }
         
         public override void Down()
         {
             AddColumn("dbo.AttributeTypes", "Possition", c => c.Int(nullable: false));
+            Sql("UPDATE dbo.AttributeTypes SET Possition = Position");
             DropColumn("dbo.AttributeTypes", "Position");
         }
     }

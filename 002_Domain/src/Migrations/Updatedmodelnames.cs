@@ -15,8 +15,8 @@ namespace Domain.Migrations
             DropIndex("dbo.DataAttributes", new[] { "Case_Id" });
             DropIndex("dbo.Cases", new[] { "DataClass_Id" });
             DropIndex("dbo.Cases", new[] { "DataSet_Id" });
-            // DataCases is created as a new table rather than renamed, so rows from Cases are not
-            // carried over and existing case links are lost.
+            // DataCases is created as a new table rather than renamed; the rows of Cases and the
+            // attribute links are copied into it before Cases goes.
             CreateTable(
                 "dbo.DataCases",
                 c => new
@@ -30,12 +30,14 @@ namespace Domain.Migrations
                 .ForeignKey("dbo.DataSets", t => t.DataSet_Id)
                 .Index(t => t.DataClass_Id)
                 .Index(t => t.DataSet_Id);
+            Sql("SET IDENTITY_INSERT dbo.DataCases ON; INSERT INTO dbo.DataCases (Id, DataClass_Id, DataSet_Id) SELECT Id, DataClass_Id, DataSet_Id FROM dbo.Cases; SET IDENTITY_INSERT dbo.DataCases OFF");
             
             // The new link column is nullable, so existing attribute rows get null instead of
-            // failing the add.
+            // failing the add, and then take their Case_Id.
             AddColumn("dbo.DataAttributes", "DataCase_Id", c => c.Int());
             CreateIndex("dbo.DataAttributes", "DataCase_Id");
             AddForeignKey("dbo.DataAttributes", "DataCase_Id", "dbo.DataCases", "Id");
+            Sql("UPDATE dbo.DataAttributes SET DataCase_Id = Case_Id");
             // Case_Id is dropped only after the new column and key exist, and Cases is dropped
             // last once nothing references it.
             DropColumn("dbo.DataAttributes", "Case_Id");
@@ -57,6 +59,8 @@ namespace Domain.Migrations
                 .PrimaryKey(t => t.Id);
             
             AddColumn("dbo.DataAttributes", "Case_Id", c => c.Int());
+            Sql("SET IDENTITY_INSERT dbo.Cases ON; INSERT INTO dbo.Cases (Id, DataClass_Id, DataSet_Id) SELECT Id, DataClass_Id, DataSet_Id FROM dbo.DataCases; SET IDENTITY_INSERT dbo.Cases OFF");
+            Sql("UPDATE dbo.DataAttributes SET Case_Id = DataCase_Id");
             DropForeignKey("dbo.DataCases", "DataSet_Id", "dbo.DataSets");
             DropForeignKey("dbo.DataCases", "DataClass_Id", "dbo.DataClasses");
             // The DataAttributes key to DataCases has to be dropped before DataCases itself can be

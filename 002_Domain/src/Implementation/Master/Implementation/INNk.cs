@@ -145,7 +145,8 @@ namespace Domain.Implementation.Master.Implementation
                         break;
                     var answer = testCase.Attributes.FirstOrDefault(x => x.AttributeType.Id == question.Id);
                     CurrentQuery.Add(question);
-                    CurrentCase.Attributes.Add(answer);
+                    if (answer != null)
+                        CurrentCase.Attributes.Add(answer);
                     ApplyInference(answer);
                     QuerySimilarity(true);
                     count++;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Domain.DTO;
@@ -90,7 +91,7 @@ namespace Domain.Implementation.Master.Implementation
                             attr.Value != "" && patientCase.Attributes
                                 .FirstOrDefault(y =>
                                     y.AttributeType.Id == attr.AttributeType.Id)
-                                .Value == attr.Value)
+                                ?.Value == attr.Value)
                         .Count();
                     result.Add(new ScoreObject()
                     {
@@ -135,21 +136,20 @@ namespace Domain.Implementation.Master.Implementation
                         // and 45, the credit is 1 - 15/100 = 0.85. This path never adds to t.
                         if (_similartyFunction == (int) SimilartyFunctions.iNNk)
                         {
-                            // When MaxRange equals MinRange, valueRange is zero, and the division
-                            // gives infinity or NaN.
+                            // When MaxRange equals MinRange, valueRange is zero, and only equal
+                            // values earn credit.
                             var valueRange =
                                 (attribute.MaxRange - attribute.MinRange);
                             double j = 0, jj = 0;
-                            // A comma is swapped for a point before parsing, and a value that
-                            // fails to parse counts as 0. Whether a point parses depends on the
-                            // thread culture, since no culture is passed.
+                            // A comma is swapped for a point before parsing under the invariant
+                            // culture, and a value that fails to parse counts as 0.
                             double.TryParse(
-                                a.Value.Replace(',', '.'),
+                                a.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
                                 out jj);
                             double.TryParse(
-                                y.Value.Replace(',', '.'),
+                                y.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
                                 out j);
-                            var subScore = 1 - Math.Abs(jj - j) / valueRange;
+                            var subScore = valueRange == 0 ? (jj == j ? 1 : 0) : 1 - Math.Abs(jj - j) / valueRange;
                             k += subScore;
                         }
                         else
@@ -188,15 +188,15 @@ namespace Domain.Implementation.Master.Implementation
 
         /// <summary>
         /// Returns 1 for equal values, -1 for different ones and 0 when either value is "?".
-        /// Categorical and any other types always give 0, so GetNextQuestion can only ever count
-        /// Boolean and numeric matches.
+        /// Types other than Boolean, categorical and numeric always give 0.
         /// </summary>
         public int CheckIfEqual(int attributeType, string value,
             string value2)
         {
             if (value == "?" || value2 == "?")
                 return 0;
-            if (attributeType == (int) AttributeEnumType.Bool)
+            if (attributeType == (int) AttributeEnumType.Bool ||
+                attributeType == (int) AttributeEnumType.MultiSelect)
             {
                 return value == value2 ? 1 : -1;
             }
@@ -204,11 +204,11 @@ namespace Domain.Implementation.Master.Implementation
                      attributeType == (int) AttributeEnumType.Integer)
             {
                 double d, d2;
-                // Here points become commas, the reverse of QuerySimilarity. A value that fails to
-                // parse becomes 0, and a 0 on either side returns 0 instead of -1.
-                double.TryParse(value2.Replace('.', ','),
+                // Parsed as in QuerySimilarity. A value that fails to parse becomes 0, and a 0 on
+                // either side returns 0 instead of -1.
+                double.TryParse(value2.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
                     out d2);
-                double.TryParse(value.Replace('.', ','),
+                double.TryParse(value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
                     out d);
                 if (d2 == d)
                     return 1;
@@ -348,8 +348,7 @@ namespace Domain.Implementation.Master.Implementation
 
         /// <summary>
         /// Besides the next question, this lists every stored case that matches all asked
-        /// attributes exactly under CheckIfEqual. Because categorical comparisons always give 0,
-        /// any query with a categorical answer leaves that list empty.
+        /// attributes exactly under CheckIfEqual.
         /// </summary>
         public DialogueStateModel GetNextQuestion()
         {
@@ -433,15 +432,15 @@ namespace Domain.Implementation.Master.Implementation
                         var nextQuestion =
                             GetNextQuestionIndex(RetrievalSet, CurrentQuery);
                         if (nextQuestion == null) break;
-                        // When the tested case has no value for the chosen attribute, null is
-                        // added as its answer, and the later lookups on the answers read
-                        // AttributeType from it.
+                        // When the tested case has no value for the chosen attribute, the
+                        // question counts as asked but no answer is added.
                         DataAttribute question =
                             patientCase.Attributes.FirstOrDefault(x =>
                                 x.AttributeType.Id == nextQuestion.Id);
 
                         CurrentQuery.Add(nextQuestion);
-                        CurrentCase.Attributes.Add(question);
+                        if (question != null)
+                            CurrentCase.Attributes.Add(question);
 
                         ApplyInference(question);
                         // Leave-out is on so the tested case, when it sits in CaseBase, cannot
