@@ -143,12 +143,7 @@ namespace Domain.Implementation.Master.Implementation
                     var question = GetQuestion(nearest, GetTargetClass(nearest));
                     if (question == null)
                         break;
-                    var answer = testCase.Attributes.FirstOrDefault(x => x.AttributeType.Id == question.Id);
-                    CurrentQuery.Add(question);
-                    if (answer != null)
-                        CurrentCase.Attributes.Add(answer);
-                    ApplyInference(answer);
-                    QuerySimilarity(true);
+                    AnswerFromTestedCase(testCase, question);
                     count++;
                     nearest = GetNearest();
                     RetrievalSet = nearest.Select(x => x.Case).ToList();

@@ -432,20 +432,7 @@ namespace Domain.Implementation.Master.Implementation
                         var nextQuestion =
                             GetNextQuestionIndex(RetrievalSet, CurrentQuery);
                         if (nextQuestion == null) break;
-                        // When the tested case has no value for the chosen attribute, the
-                        // question counts as asked but no answer is added.
-                        DataAttribute question =
-                            patientCase.Attributes.FirstOrDefault(x =>
-                                x.AttributeType.Id == nextQuestion.Id);
-
-                        CurrentQuery.Add(nextQuestion);
-                        if (question != null)
-                            CurrentCase.Attributes.Add(question);
-
-                        ApplyInference(question);
-                        // Leave-out is on so the tested case, when it sits in CaseBase, cannot
-                        // score itself.
-                        QuerySimilarity(true);
+                        AnswerFromTestedCase(patientCase, nextQuestion);
                         num2++;
                         count++;
                         var temp = Scores
@@ -534,6 +521,26 @@ namespace Domain.Implementation.Master.Implementation
             }
             progression = 100;
             return model;
+        }
+
+        /// <summary>
+        /// Asks the tested case the question and rescores. When the tested case has no value for
+        /// it, the question counts as asked but no answer is added.
+        /// </summary>
+        protected void AnswerFromTestedCase(DataCase testedCase, AttributeType nextQuestion)
+        {
+            DataAttribute question =
+                testedCase.Attributes.FirstOrDefault(x =>
+                    x.AttributeType.Id == nextQuestion.Id);
+
+            CurrentQuery.Add(nextQuestion);
+            if (question != null)
+                CurrentCase.Attributes.Add(question);
+
+            ApplyInference(question);
+            // Leave-out is on so the tested case, when it sits in CaseBase, cannot
+            // score itself.
+            QuerySimilarity(true);
         }
 
         /// <summary>
