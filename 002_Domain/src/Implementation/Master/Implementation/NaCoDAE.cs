@@ -330,12 +330,12 @@ namespace Domain.Implementation.Master.Implementation
             QuerySimilarity(false);
 
 
-            // The be pairing is built only to pick the cases; the stored best scores are taken
+            // The pairing is built only to pick the cases; the stored best scores are taken
             // again from Scores.
             var temp = Scores
                 .OrderByDescending(x => x.Score)
                 .Take(_retrievalSetSize)
-                .Select(x => new be<DataCase, double>(x.Case, x.Score))
+                .Select(x => new { x.Case, x.Score })
                 .ToList();
             if (!temp.Any())
                 return;
