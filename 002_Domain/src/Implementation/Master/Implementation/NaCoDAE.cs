@@ -87,7 +87,7 @@ namespace Domain.Implementation.Master.Implementation
                 // example 3 matches out of 12 attributes gives 0.25.
                 if (_similartyFunction == (int) SimilartyFunctions.Jackard)
                 {
-                    var ap = CurrentCase.Attributes.Where(attr =>
+                    var matches = CurrentCase.Attributes.Where(attr =>
                             attr.Value != "" && patientCase.Attributes
                                 .FirstOrDefault(y =>
                                     y.AttributeType.Id == attr.AttributeType.Id)
@@ -96,68 +96,69 @@ namespace Domain.Implementation.Master.Implementation
                     result.Add(new ScoreObject()
                     {
                         Case = patientCase,
-                        Score = (ap /
+                        Score = (matches /
                                  (double) patientCase.Attributes.Count())
                     });
                     continue;
                 }
 
-                // k collects agreement and t counts disagreement over the asked attributes only;
+                // Agreement and disagreement are counted over the asked attributes only;
                 // an attribute that is missing or "?" in the stored case, or unanswered in the
                 // current case, adds to neither.
-                double k = 0;
-                double t = 0;
+                double agreement = 0;
+                double disagreement = 0;
                 foreach (var attribute in CurrentQuery)
                 {
-                    var y = patientCase.Attributes.FirstOrDefault(x =>
+                    var storedAnswer = patientCase.Attributes.FirstOrDefault(x =>
                         x.AttributeType.Id ==
                         attribute.Id);
-                    if (y == null || y.Value == "?")
+                    if (storedAnswer == null || storedAnswer.Value == "?")
                         continue;
-                    var a = CurrentCase.Attributes.FirstOrDefault(x =>
+                    var answer = CurrentCase.Attributes.FirstOrDefault(x =>
                         x.AttributeType.Id ==
                         attribute.Id);
-                    if (a == null)
+                    if (answer == null)
                         continue;
 
                     if (attribute.Type == (int) AttributeEnumType.Bool ||
                         attribute.Type == (int) AttributeEnumType.MultiSelect)
                     {
-                        if (a.Value == y.Value)
-                            k++;
+                        if (answer.Value == storedAnswer.Value)
+                            agreement++;
                         else
-                            t++;
+                            disagreement++;
                     }
                     else if (attribute.Type == (int) AttributeEnumType.Double ||
                              attribute.Type == (int) AttributeEnumType.Integer)
                     {
                         // With the iNNk similarity function a numeric attribute earns partial
                         // credit scaled by its range. For example, with range 0..100 and values 30
-                        // and 45, the credit is 1 - 15/100 = 0.85. This path never adds to t.
+                        // and 45, the credit is 1 - 15/100 = 0.85. This path never adds to
+                        // disagreement.
                         if (_similartyFunction == (int) SimilartyFunctions.iNNk)
                         {
                             // When MaxRange equals MinRange, valueRange is zero, and only equal
                             // values earn credit.
                             var valueRange =
                                 (attribute.MaxRange - attribute.MinRange);
-                            double j = 0, jj = 0;
+                            double storedValue = 0, answerValue = 0;
                             // A comma is swapped for a point before parsing under the invariant
                             // culture, and a value that fails to parse counts as 0.
                             double.TryParse(
-                                a.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
-                                out jj);
+                                answer.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
+                                out answerValue);
                             double.TryParse(
-                                y.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
-                                out j);
-                            var subScore = valueRange == 0 ? (jj == j ? 1 : 0) : 1 - Math.Abs(jj - j) / valueRange;
-                            k += subScore;
+                                storedAnswer.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
+                                out storedValue);
+                            var subScore = valueRange == 0 ? (answerValue == storedValue ? 1 : 0) : 1 - Math.Abs(answerValue - storedValue) / valueRange;
+                            agreement += subScore;
                         }
                         else
                         {
-                            if (a.Value == y.Value)
-                                k++;
+                            if (answer.Value == storedAnswer.Value)
+                                agreement++;
                             else
-                                t++;
+                                disagreement++;
                         }
                     }
                 }
@@ -166,7 +167,7 @@ namespace Domain.Implementation.Master.Implementation
                 // asked ones, so scores stay small early in a dialogue. For example, 3 matches, 1
                 // mismatch and 20 attributes give (3 - 1) / 20 = 0.1. A case with no attributes
                 // gives a division by zero.
-                double queryScore = (k - t) /
+                double queryScore = (agreement - disagreement) /
                                     patientCase.Attributes.Count();
 
                 // The blended score is computed here, but the raw queryScore is what gets stored.
@@ -290,15 +291,15 @@ namespace Domain.Implementation.Master.Implementation
 
             foreach (var attributeType in _dataSet.AttributeTypes)
             {
-                foreach (var t in answeredQuestions)
+                foreach (var answeredQuestion in answeredQuestions)
                 {
-                    AttributeType attributeType2 =
-                        t.AttributeType.RelatedAttributes.FirstOrDefault(
+                    AttributeType relatedAttribute =
+                        answeredQuestion.AttributeType.RelatedAttributes.FirstOrDefault(
                             x => x.Id == attributeType.Id);
-                    if (attributeType2 != null)
+                    if (relatedAttribute != null)
                     {
                         CurrentQuery.Add(attributeType)   ;
-                        CurrentCase.Attributes.Add(t);
+                        CurrentCase.Attributes.Add(answeredQuestion);
                         // Only the first matching answer is used for each attribute type.
                         break;
                     }
@@ -358,11 +359,11 @@ namespace Domain.Implementation.Master.Implementation
             {
                 DataCasesWithSameAttributes = new List<DataCase>()
             };
-            var nbbr = CurrentQuery.Count;
-            stateModel.NumberOfAskedQuestions = nbbr;
+            var askedQuestions = CurrentQuery.Count;
+            stateModel.NumberOfAskedQuestions = askedQuestions;
             foreach (var dataCase in CaseBase)
             {
-                int nbr = 0;
+                int matchingAnswers = 0;
                 foreach (var attributeType in CurrentQuery)
                 {
                     var ans = dataCase.Attributes.FirstOrDefault(x =>
@@ -374,11 +375,11 @@ namespace Domain.Implementation.Master.Implementation
                         var isSame = CheckIfEqual(attributeType.Type, ans.Value,
                             currCaseAns.Value);
                         if (isSame == 1)
-                            nbr++;
+                            matchingAnswers++;
                     }
                 }
 
-                if (nbr == nbbr)
+                if (matchingAnswers == askedQuestions)
                     stateModel.DataCasesWithSameAttributes.Add(dataCase);
             }
 
@@ -399,11 +400,11 @@ namespace Domain.Implementation.Master.Implementation
             LeaveOneOutResultModel model = new LeaveOneOutResultModel();
             var leaveOut = TestCaseBase.Any() ? TestCaseBase : CaseBase;
 
-            int num = 0;
-            double num2 = 0;
+            int correct = 0;
+            double questionsAsked = 0;
             int testedCases = 0;
             var longest = 0;
-            var shoretst = _dataSet.AttributeTypes.Count();
+            var shortest = _dataSet.AttributeTypes.Count();
             for (int round = 0; round < 3; round++)
             {
                 // Reshuffling between rounds changes how ties break, so the rounds can give
@@ -433,7 +434,7 @@ namespace Domain.Implementation.Master.Implementation
                             GetNextQuestionIndex(RetrievalSet, CurrentQuery);
                         if (nextQuestion == null) break;
                         AnswerFromTestedCase(patientCase, nextQuestion);
-                        num2++;
+                        questionsAsked++;
                         count++;
                         var temp = Scores
                             .OrderByDescending(x => x.Score)
@@ -480,42 +481,41 @@ namespace Domain.Implementation.Master.Implementation
                         .ToList();
                     // The classification reads RetrievalSet and topScores, which come from the
                     // last scoring of this dialogue.
-                    var k = GetClassification(topScores, returnHighestscore);
-                    if (k == CurrentCase.DataClass.Id)
-                        num++;
+                    var classId = GetClassification(topScores, returnHighestscore);
+                    if (classId == CurrentCase.DataClass.Id)
+                        correct++;
 
                     testedCases++;
                     if (count > longest)
                         longest = count;
-                    if (count < shoretst)
-                        shoretst = count;
+                    if (count < shortest)
+                        shortest = count;
                 }
 
                 // This is the average share of all attributes that were asked across every
                 // dialogue. For example, 300 questions over 100 cases with 10 attributes gives
                 // 0.3.
                 var effectiveness =
-                    num2 / (testedCases * _dataSet.AttributeTypes.Count);
+                    questionsAsked / (testedCases * _dataSet.AttributeTypes.Count);
 
-                var percentCorrect = Math.Round((double) num / (double) testedCases, 2);
+                var percentCorrect = Math.Round((double) correct / testedCases, 2);
                 var dt = (ThresholdFunctions[])Enum.GetValues(typeof(ThresholdFunctions));
                 var at = (AttributeSelectionFunctions[])Enum.GetValues(typeof(AttributeSelectionFunctions));
                 var st = (SimilartyFunctions[])Enum.GetValues(typeof(SimilartyFunctions));
-                var it = (InferenceMethods[])Enum.GetValues(typeof(InferenceMethods));
                 model = new LeaveOneOutResultModel
                 {
-                    NumberOfMatchingCases = num,
+                    NumberOfMatchingCases = correct,
                     CaseBaseCount = leaveOut.Count,
                     Effectiveness = effectiveness,
-                    NumberOfQuestionsAsked = Math.Round(num2 / testedCases, 2),
-                    PercentCorrect = Math.Round((double) num / (double) testedCases, 2),
+                    NumberOfQuestionsAsked = Math.Round(questionsAsked / testedCases, 2),
+                    PercentCorrect = percentCorrect,
                     RetrievalSetSize = _retrievalSetSize,
                     ThresholdFunction = dt[_thresholdFunction].ToString(),
                     AttributeSelectionFunction = at[_attributeSelectionFunction].ToString(),
                     SimilartyFunction = st[_similartyFunction].ToString(),
                     ThresholdValue = _thresholdValue,
                     NumberOfQuestionsTotal = _dataSet.AttributeTypes.Count,
-                    Shortest = shoretst,
+                    Shortest = shortest,
                     Longest = longest
                 };
             }
@@ -768,7 +768,7 @@ namespace Domain.Implementation.Master.Implementation
                             // A value seen in at most one case produces no rule, which avoids 100%
                             // rules drawn from a single case.
                             if (filteredLength <= 1) continue;
-                            foreach (var uniqueValuese in uniqueValuesInner)
+                            foreach (var uniqueValueInner in uniqueValuesInner)
                             {
                                 var count = 0;
                                 foreach (var caseFiltered in filteredCases)
@@ -776,7 +776,7 @@ namespace Domain.Implementation.Master.Implementation
                                     if (caseFiltered.Attributes.FirstOrDefault(x =>
                                             x.AttributeType.Id ==
                                             attributeType.Id).Value ==
-                                        uniqueValuese)
+                                        uniqueValueInner)
                                         count++;
                                 }
 
@@ -794,7 +794,7 @@ namespace Domain.Implementation.Master.Implementation
                                     // identical rules found in one run would both be added. That
                                     // cannot happen here, though, because each combination comes
                                     // up only once.
-                                    var rela =
+                                    var storedRelation =
                                         dbCtx.RelatedAttributesSimulated
                                             .FirstOrDefault(x =>
                                                 x.AttributeId ==
@@ -803,8 +803,8 @@ namespace Domain.Implementation.Master.Implementation
                                                 attributeType.Id &&
                                                 x.Value == uniqueValue &&
                                                 x.RelatedValue ==
-                                                uniqueValuese);
-                                    if (rela == null)
+                                                uniqueValueInner);
+                                    if (storedRelation == null)
                                     {
                                         dbCtx.RelatedAttributesSimulated.Add(
                                             new RelatedAttributesSimulated()
@@ -816,7 +816,7 @@ namespace Domain.Implementation.Master.Implementation
                                                     2),
                                                 RelatedAttributeId =
                                                     attributeType.Id,
-                                                RelatedValue = uniqueValuese,
+                                                RelatedValue = uniqueValueInner,
                                                 Value = uniqueValue
                                             });
                                     }
