@@ -11,7 +11,7 @@ namespace Domain.Implementation
         public void InduceTree(List<DataCase> actives, List<DataCase> inActives, List<AttributeType> questions)
         {
             // The result is discarded and no nodes are built.
-            var xx = StopSplitting(actives, inActives, questions);
+            StopSplitting(actives, inActives, questions);
         }
 
         public bool StopSplitting(List<DataCase> actives, List<DataCase> inActives, List<AttributeType> questions)

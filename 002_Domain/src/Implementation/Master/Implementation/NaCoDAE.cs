@@ -607,7 +607,7 @@ namespace Domain.Implementation.Master.Implementation
                 max = Math.Max(max, count);
             }
 
-            if (((double) max / (double) retrievalSet.Count()) > threshold)
+            if (((double) max / retrievalSet.Count()) > threshold)
             {
                 return true;
             }
@@ -631,7 +631,7 @@ namespace Domain.Implementation.Master.Implementation
             List<double> retrievalSetScores)
         {
             double count = retrievalSetScores.Sum(x => x);
-            double percentSum = count / (double) retrievalSetScores.Count();
+            double percentSum = count / retrievalSetScores.Count();
             if (percentSum >= threshold)
             {
                 return true;
@@ -732,8 +732,6 @@ namespace Domain.Implementation.Master.Implementation
         public List<Tuple<AttributeType, AttributeType, int, int, string>> RunAttributeCombiner()
         {
             var caseBase = TestCaseBase.Any() ? TestCaseBase : CaseBase;
-            DataCase dataCase = new DataCase();
-            int lengthCaseBase = caseBase.Count;
             List<Tuple<AttributeType, AttributeType, int, int, string>> result =
                 new List<Tuple<AttributeType, AttributeType, int, int, string>>();
             using (var dbCtx = new DomainDbContext())
@@ -812,7 +810,7 @@ namespace Domain.Implementation.Master.Implementation
                                                 AttributeId = attribute.Id,
                                                 Probability = Math.Round(
                                                     (double) count /
-                                                    (double) filteredLength,
+                                                    filteredLength,
                                                     2),
                                                 RelatedAttributeId =
                                                     attributeType.Id,
