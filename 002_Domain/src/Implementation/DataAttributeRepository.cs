@@ -50,7 +50,7 @@ namespace Domain.Implementation
                 {
                     return null;
                 }
-                var dataCase = ctx.DataAttributes.Add(new DataAttribute()
+                var dataAttribute = ctx.DataAttributes.Add(new DataAttribute()
                 {
                     Value = value,
                     DataSet = dataset,
@@ -58,7 +58,7 @@ namespace Domain.Implementation
                 });
                 ctx.SaveChanges();
                 // After SaveChanges the returned entity carries its database-generated Id.
-                return dataCase;
+                return dataAttribute;
             }
         }
 

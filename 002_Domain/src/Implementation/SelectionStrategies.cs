@@ -238,7 +238,7 @@ namespace Domain.Implementation
             foreach (var attributeType in dataSet.AttributeTypes.Where(x => !query.Select(q => q.Id).Contains(x.Id)))
             {
                 count = 0;
-                List<string> handledBYs = new List<string>();
+                List<string> handledValues = new List<string>();
 
                 //Foreach case in retrieval set (Pick out the ones with the attribute)
                 foreach (var caso in retrievalSet.Where(x => x.Attributes.Select(y => y.AttributeType.Id).Contains(attributeType.Id)))
@@ -249,19 +249,19 @@ namespace Domain.Implementation
 
                     var value = caso.Attributes.FirstOrDefault(x => x.AttributeType.Id == attributeType.Id);
 
-                    if (!handledBYs.Contains(value.Value))
+                    if (!handledValues.Contains(value.Value))
                     {
                         //If there are no current best scores
                         if (currentBestScores == null || !currentBestScores.Any())
                         {
-                            handledBYs.Add(value.Value);
+                            handledValues.Add(value.Value);
                         }
                         else
                         {
                             //if the attribute examined from the current case, does not match the same attribute from the current best scoring case
                             if (currentBestScores.FirstOrDefault().Case.Attributes.FirstOrDefault(x => x.AttributeType.Id == attributeType.Id)?.Value != value.Value)
                             {
-                                handledBYs.Add(value.Value);
+                                handledValues.Add(value.Value);
                             }
                         }
                     }
@@ -277,10 +277,10 @@ namespace Domain.Implementation
                 {
                     int max = 0;
 
-                    foreach (var pit in handledBYs)
+                    foreach (var handledValue in handledValues)
                     {
                         //Returns all cases from the casebase which have the attribute type with the value of one of the handled strings
-                        var caseCount = cases.Where(x => x.Attributes.FirstOrDefault(y => y.AttributeType.Id == attributeType.Id).Value == pit).Count();
+                        var caseCount = cases.Where(x => x.Attributes.FirstOrDefault(y => y.AttributeType.Id == attributeType.Id).Value == handledValue).Count();
                         if (max < caseCount)
                             max = caseCount;
                     }
