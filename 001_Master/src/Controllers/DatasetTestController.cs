@@ -60,15 +60,16 @@ namespace Master.Controllers
 			ICcbrAlgorithm method;
 			switch (algorithm)
 			{
-				case 0:
+				case (int) CcbrAlgorithms.NaCoDAE:
 					method = new NaCoDAE(dataSet, retrievalSetSize, thresholdValue, thresholdFunc, simFunc, attrSelectFunc, inferenceMethod);
 					break;
-				case 1:
+				case (int) CcbrAlgorithms.iNNk:
 					// INNk ignores retrievalSetSize, thresholdValue and thresholdFunc.
 					method = new INNk(dataSet, k, localOrGlobal, simFunc, attrSelectFunc, inferenceMethod);
 					break;
 				default:
-					method = new NaCoDAE(dataSet, 5, 0.4, 0, 1, 2, 0);
+					method = new NaCoDAE(dataSet, 5, 0.4, (int) ThresholdFunctions.ScoreThresholdExceeded,
+						(int) SimilartyFunctions.NaCoDAE, (int) AttributeSelectionFunctions.OccuranceFrequency, (int) InferenceMethods.None);
 					break;
 			}
 

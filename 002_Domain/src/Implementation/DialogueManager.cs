@@ -50,7 +50,8 @@ namespace Domain.Implementation
             // before loading it.
             _topLevelDialogue = DatasetRepository.GetById(10);
             //set topLevel dialogue to NaCoDAE 4-nearest neighbors with a weight of 0
-            _goalStack.Push(new NaCoDAE(_topLevelDialogue, 4, 0.00, 2, 1, 2, 0));
+            _goalStack.Push(new NaCoDAE(_topLevelDialogue, 4, 0.00, (int)ThresholdFunctions.AverageThresholdExceeded,
+                (int)SimilartyFunctions.NaCoDAE, (int)AttributeSelectionFunctions.OccuranceFrequency, (int)InferenceMethods.None));
 
             //set current dialogue state, that has been initilised from dialogue
             //call first question
@@ -211,12 +212,14 @@ namespace Domain.Implementation
                 if (dialogue.AlgorithmType == (int)CcbrAlgorithms.NaCoDAE)
                 {
                     //New NaCoDAR whit default variables
-                    return new NaCoDAE(dialogue, dialogue.RetrievelSet, dialogue.Alpa, 1,1,1,0);
+                    return new NaCoDAE(dialogue, dialogue.RetrievelSet, dialogue.Alpa, (int)ThresholdFunctions.ClassDistributionThresholdExceeded,
+                        (int)SimilartyFunctions.NaCoDAE, (int)AttributeSelectionFunctions.InformationGain, (int)InferenceMethods.None);
                 }
                 else if (dialogue.AlgorithmType == (int)CcbrAlgorithms.iNNk)
                 {
                     //NEW INNk whit default variables
-                    return new INNk(dialogue, dialogue.RetrievelSet, dialogue.Global ? "global" : "local", 1, 1, 0);
+                    return new INNk(dialogue, dialogue.RetrievelSet, dialogue.Global ? "global" : "local",
+                        (int)SimilartyFunctions.NaCoDAE, (int)AttributeSelectionFunctions.InformationGain, (int)InferenceMethods.None);
                    
                 }
             }

@@ -18,7 +18,7 @@ namespace Domain.Implementation.Master.Implementation
 
         public INNk(DataSet dataSet, int k, string localOrGlobal, int simFunc,
             int attrSelectFunc, int inferenceMethod)
-            : base(dataSet, k, 0.4, 0, simFunc, attrSelectFunc, inferenceMethod)
+            : base(dataSet, k, 0.4, (int) ThresholdFunctions.ScoreThresholdExceeded, simFunc, attrSelectFunc, inferenceMethod)
         {
             _k = k;
             _localOrGlobal = localOrGlobal;

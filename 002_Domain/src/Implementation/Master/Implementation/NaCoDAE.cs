@@ -37,8 +37,9 @@ namespace Domain.Implementation.Master.Implementation
         /// when none is flagged, TestCaseBase stays empty and the whole set serves both roles.
         /// </summary>
         public NaCoDAE(DataSet dataSet, int retrievalSetSize = 5,
-            double thresholdValue = 0.4, int thresholdFunction = 0,
-            int simFunc = 1, int attrSelectFunc = 2, int inferenceMethod = 0)
+            double thresholdValue = 0.4, int thresholdFunction = (int) ThresholdFunctions.ScoreThresholdExceeded,
+            int simFunc = (int) SimilartyFunctions.NaCoDAE, int attrSelectFunc = (int) AttributeSelectionFunctions.OccuranceFrequency,
+            int inferenceMethod = (int) InferenceMethods.None)
         {
             _dataSet = dataSet;
             // The random order decides which case wins among equal scores, because the later
