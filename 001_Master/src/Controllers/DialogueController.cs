@@ -29,7 +29,7 @@ using QuestionViewModel = Master.Models.DialogueModel.QuestionViewModel;
 		}
 
 		/// <summary>
-		/// Records the answer on the shared dialogue and returns the next question, or the final
+		/// Records the answer on the user's dialogue and returns the next question, or the final
 		/// state when none remain.
 		/// </summary>
 		public ActionResult PostAnswer(string value, string extraValue, int attributeValueId)
