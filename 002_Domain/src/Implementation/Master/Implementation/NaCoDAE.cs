@@ -142,15 +142,8 @@ namespace Domain.Implementation.Master.Implementation
                             // values earn credit.
                             var valueRange =
                                 (attribute.MaxRange - attribute.MinRange);
-                            double storedValue = 0, answerValue = 0;
-                            // A comma is swapped for a point before parsing under the invariant
-                            // culture, and a value that fails to parse counts as 0.
-                            double.TryParse(
-                                answer.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
-                                out answerValue);
-                            double.TryParse(
-                                storedAnswer.Value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
-                                out storedValue);
+                            var answerValue = ParseNumber(answer.Value);
+                            var storedValue = ParseNumber(storedAnswer.Value);
                             var subScore = valueRange == 0 ? (answerValue == storedValue ? 1 : 0) : 1 - Math.Abs(answerValue - storedValue) / valueRange;
                             agreement += subScore;
                         }
@@ -205,13 +198,9 @@ namespace Domain.Implementation.Master.Implementation
             else if (attributeType == (int) AttributeEnumType.Double ||
                      attributeType == (int) AttributeEnumType.Integer)
             {
-                double d, d2;
-                // Parsed as in QuerySimilarity. A value that fails to parse becomes 0, and a 0 on
-                // either side returns 0 instead of -1.
-                double.TryParse(value2.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
-                    out d2);
-                double.TryParse(value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
-                    out d);
+                // Parsed as in QuerySimilarity, and a 0 on either side returns 0 instead of -1.
+                var d2 = ParseNumber(value2);
+                var d = ParseNumber(value);
                 if (d2 == d)
                     return 1;
                 if (d2 == 0 || d == 0)
@@ -222,6 +211,18 @@ namespace Domain.Implementation.Master.Implementation
             {
                 return 0;
             }
+        }
+
+        /// <summary>
+        /// A comma is swapped for a point before parsing under the invariant culture, and a value
+        /// that fails to parse counts as 0.
+        /// </summary>
+        private static double ParseNumber(string value)
+        {
+            double number;
+            double.TryParse(value.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture,
+                out number);
+            return number;
         }
 
         /// <summary>
